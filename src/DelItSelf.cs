@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves the object up 0.1 local units every frame, so the speed depends on frame rate.
+/// </summary>
+public class DelItSelf : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + 0.1f, transform.localPosition.z);
+	}
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+
+/// <summary>
+/// Snaps the vehicle onto the parking reference once its downward ray hits the "Parking" collider,
+/// then opens the excavator stage.
+/// </summary>
+public class Detection : MonoBehaviour {
+
+	
+	/// <summary>
+	/// Static so CarController can read it; reset in Start because statics outlive scene loads.
+	/// </summary>
+	public static bool Joystickbool= false;
+	
+	void Start () {
+		Joystickbool = false;
+	}
+	
+	public GameObject parking;
+	public GameObject joystick;
+	public GameObject mycambutton;
+    
+	public GameObject parkingRef;
+	RaycastHit hit;
+	
+	public GameObject excavatorinsand;
+	public GameObject Arrow;
+	bool status=false;
+	void Update () {
+		
+		Vector3 fwd = transform.TransformDirection(Vector3.up);
+			if (Physics.Raycast (transform.position, -fwd, out hit, 20.0f)) {
+			// status keeps the snap to a single run even though the ray keeps hitting.
+			if (hit.collider.name == "Parking" && !status) {
+				
+				Joystickbool = true;
+				
+				rigidbody.isKinematic = true;
+				rigidbody.constraints =RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
+				transform.position = new Vector3(parkingRef.transform.position.x,parkingRef.transform.position.y,parkingRef.transform.position.z);
+				transform.rotation = parkingRef.transform.rotation;
+				Arrow.SetActive(false);
+				
+				status = true;
+				parking.SetActive(true);
+				mycambutton.SetActive(true);
+				// Pause(false) brakes the wheels but leaves the game unpaused, so the pads keep
+				// working.
+				GetComponent<CarController>().Pause(false);
+				joystick.SetActive(false);
+				
+				Camera.main.gameObject.SendMessageUpwards("SwitchTarget");
+			}
+		}
+
+		
+	}
+}
