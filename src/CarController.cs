@@ -384,6 +384,7 @@ public void SoundPlayOneTime()
 								// Drive is shown and hidden again in the same frame, so only the
 								// kinematic switch sticks on the first press.
 								timetopick --; 
+								Destroy(GameObject.FindWithTag("Sandcube"));
 								isAnimationFinished = true;
 									
 								Drive.SetActive(false);
