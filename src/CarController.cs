@@ -30,7 +30,7 @@ public class CarController :MonoBehaviour
 	private int keypressed;
 
 	private bool isCollisionEnable = true;
-	private bool EngineStart=true;
+	private bool EngineStart=false;
 	public bool soundPlay= true;
 
 	public bool soundStopFlag=true;
@@ -103,7 +103,7 @@ public class CarController :MonoBehaviour
 	RaycastHit hitinside;
 
 	//Start the car
-	bool StartTheCar =false;
+	bool StartTheCar =true;
 	public AudioClip Carignition;
 	public GameObject StartTheCarText;
 	
@@ -245,13 +245,13 @@ public void SoundPlayOneTime()
 		
 		if(this.gameObject.tag == "excavator"){
 			// While digging, the per-step turn grows by 0.005 up to about 0.7, so the swing speeds
-			// up; past 0.69 the load coroutine is started, and it can be started on several steps
-			// before status drops.
+			// up; past 0.69 the load coroutine is started, once, as it freezes the dig animation
+			// at its start.
 			if(status && yamount <= 0.7)
 			{
 				excavatorinsand.SetActive(true);
 				yamount = yamount + 0.005f;
-				if(yamount>0.69)
+				if(yamount>0.69 && animation[excAnimation.name].speed>0)
 				{
 					
 					StartCoroutine("particledelay",2.5f);
@@ -288,6 +288,8 @@ public void SoundPlayOneTime()
 		GetCollider(1).brakeTorque = rigidbody.mass * 0.9f;
 		GetCollider(2).brakeTorque = rigidbody.mass * 0.9f;
 		GetCollider(3).brakeTorque = rigidbody.mass * 0.9f;
+		GetCollider(0).motorTorque = 0;
+		GetCollider(1).motorTorque = 0;
 		GetCollider(2).motorTorque = 0;
 		GetCollider(3).motorTorque = 0;
 	
@@ -372,7 +374,7 @@ public void SoundPlayOneTime()
 						}
 						// A load cycle only starts when idle: no cycle running and no throttle
 						// this frame.
-						if(hit.collider.gameObject == joystick && !isAnimationFinished && power==0f)
+						if(hit.collider.gameObject == joystick && !isAnimationFinished && !apply_gas)
 						{
 							
 							if(PlayerPrefs.GetInt("CarKinemtic") == 0)
@@ -493,12 +495,34 @@ public void SoundPlayOneTime()
 								apply_brakes = true;
 								apply_gas = false;
 							}
-							if(hit.collider.gameObject == joystick && !isAnimationFinished){
+							if(hit.collider.gameObject == joystick && !isAnimationFinished && !apply_gas){
+							// The same load cycle as on the mouse path.
+							if(PlayerPrefs.GetInt("CarKinemtic") == 0)
+							{
+								rigidbody.isKinematic = false;
+								PlayerPrefs.SetInt("CarKinemtic" ,1);
+							}
+							timetopick --; 
+							Destroy(GameObject.FindWithTag("Sandcube"));
+							isAnimationFinished = true;
+							Drive.SetActive(false);
+							status = !status;
+							sandindumper = (GameObject)Object.Instantiate(Resources.Load("Sand"));
+							sandindumper.transform.position = new Vector3(transform.position.x + xval,
+										0, transform.position.z+yval); 
+							sandindumper.transform.localScale -= new Vector3(0.1f, 0.1f, 0.1f);
+							sandindumper.SetActive(false);
+							animation.Stop();
+							GetComponent<Animation>().clip= excAnimation;
+							animation.Play(excAnimation.name);
+							apply_brakes = true;
+							apply_gas = false;
 							if(isjoystickup)
 							{hit.collider.gameObject.GetComponent<SpriteRenderer>().sprite=joyReverse;}
 							else{
 								hit.collider.gameObject.GetComponent<SpriteRenderer>().sprite=joyForward;}
 							isjoystickup = !isjoystickup;
+							StartCoroutine(AnimationComplete(animation[excAnimation.name].length+1f));
 							
 							}
 							if(hit.collider.gameObject == GearPad)
@@ -592,13 +616,15 @@ public void SoundPlayOneTime()
 			GetCollider(0).steerAngle = steer;
 			GetCollider(1).steerAngle = steer;
 			
-			// Any brake cuts drive torque on the rear wheels, so gas and brake never act together.
+			// Any brake cuts drive torque on all wheels, so gas and brake never act together.
 			if(brake > 0)
 			{
 				GetCollider(0).brakeTorque = brake;
 				GetCollider(1).brakeTorque = brake;
 				GetCollider(2).brakeTorque = brake;
 				GetCollider(3).brakeTorque = brake;
+				GetCollider(0).motorTorque = 0;
+				GetCollider(1).motorTorque = 0;
 				GetCollider(2).motorTorque = 0;
 				GetCollider(3).motorTorque = 0;
 			}	

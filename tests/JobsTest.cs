@@ -12,9 +12,10 @@ public class JobsTest
 {
 	StringWriter log = new StringWriter();
 
-	void Load (int level, int screenWidth = 800)
+	void Load (int level, int screenWidth = 800, RuntimePlatform platform = RuntimePlatform.Android)
 	{
 		Screen.width = screenWidth;
+		Application.platform = platform;
 		Console.SetOut(log);
 		Scenes.Register();
 		Application.LoadLevel(level);
@@ -158,6 +159,13 @@ public class JobsTest
 		for (int n = 0; n < 4; n++) Assert.Equal(2000 * 0.1f, Wheel(Scenes.dumper, n).brakeTorque, 3);
 		Assert.Equal(0, Wheel(Scenes.dumper, 2).motorTorque);
 		Assert.Equal(-1, Scenes.dumper.rigidbody.centerOfMass.y);
+
+		PlayerPrefs.SetInt("fourwheeldrive", 1);
+		Load(1);
+		PlayerPrefs.SetInt("fourwheeldrive", 0);
+		Scenes.Press(Scenes.gas, 0.1f);
+		Scenes.Press(Scenes.brake, 0.1f);
+		Assert.Equal(0, Wheel(Scenes.dumper, 0).motorTorque);
 	}
 
 	[Fact]
@@ -204,8 +212,14 @@ public class JobsTest
 	[Fact]
 	public void DumperParksThenTheExcavatorStageOpens ()
 	{
+		PlayerPrefs.SetInt("fourwheeldrive", 1);
 		Load(1);
+		PlayerPrefs.SetInt("fourwheeldrive", 0);
+		Scenes.Press(Scenes.gas, 0.1f);
 		Scenes.dumper.transform.position = new Vector3(0, 2, 50);
+		Scenes.Press(Scenes.gas, 0.1f);
+		Assert.Equal(0, Wheel(Scenes.dumper, 0).motorTorque);
+		Scenes.Release();
 		Scenes.Wait(0.1f);
 		Assert.Equal("(0.0, 2.0, 52.0)", Scenes.dumper.transform.position.ToString());
 		Assert.True(Scenes.dumper.rigidbody.isKinematic);
@@ -263,6 +277,12 @@ public class JobsTest
 		Scenes.Wait(1.5f);
 		Assert.InRange(Mathf.DeltaAngle(0, Scenes.excavator.excavatorbody.transform.rotation.eulerAngles.y), -10, 10);
 		Assert.Equal(3, GameObject.FindGameObjectsWithTag("Sandcube").Length);
+
+		Load(1, 800, RuntimePlatform.IPhonePlayer);
+		ParkBoth();
+		Scenes.Tap(Scenes.joystick);
+		Assert.True(Scenes.excavator.animation.IsPlaying("dig"));
+		Assert.Equal(3, GameObject.FindGameObjectsWithTag("Sandcube").Length);
 	}
 
 	[Fact]
@@ -282,6 +302,7 @@ public class JobsTest
 		Assert.Equal(25, (Camera.main.transform.position - Scenes.follow.transform.position).magnitude, 2);
 		Assert.Equal(1, Scenes.excavator.sandindumper.transform.localScale.z, 2);
 		Assert.True(Scenes.dialog.activeSelf && TimeController.isGamePaused);
+		Assert.Single(log.ToString().Split('\n'), line => line.StartsWith("IN THE MAIN"));
 		Scenes.Tap(Scenes.menuButton);
 		Assert.True(Scenes.play);
 	}

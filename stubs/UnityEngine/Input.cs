@@ -82,9 +82,12 @@ namespace UnityEngine
 
 	public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
 
+	/// <summary>
+	/// The platform is Android unless the host sets another.
+	/// </summary>
 	public static class Application
 	{
-		public static readonly RuntimePlatform platform = RuntimePlatform.Android;
+		public static RuntimePlatform platform = RuntimePlatform.Android;
 
 		/// <summary>
 		/// The level loads at the end of the frame, from the builder that the host registered in
