@@ -6,9 +6,10 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Plays the start's scenes, one test a job; the engine stand-in is static, so tests run one by one.
+/// Plays the start's scenes, one test for each thing the player does; the engine stand-in is
+/// static, so tests run one by one.
 /// </summary>
-public class JobsTest
+public class GameTest
 {
 	StringWriter log = new StringWriter();
 
