@@ -71,7 +71,7 @@ public class CarController :MonoBehaviour
 	private bool isMouseUp;
 	
 	
-	int platform;
+	RuntimePlatform platform;
 	RaycastHit hitt;
 	public int i;
 	RaycastHit hit;
@@ -133,7 +133,7 @@ public class CarController :MonoBehaviour
 
 	void Start()
 	{
-		cam = GameObject.FindWithTag("MainCamera").camera as Camera;
+		cam = GameObject.FindWithTag("MainCamera").camera;
 		timetopick = 3;
 		
 		
@@ -159,10 +159,10 @@ public class CarController :MonoBehaviour
 		isjoystickup = true;
 		apply_gas = false;
 		apply_brakes = false;
-		platform = (int)Application.platform;
+		platform = Application.platform;
 		// The pads are moved to a fixed offset from the right screen edge so they keep their place
 		// at any resolution.
-		carscript= (CarController)( transform.GetComponent ( "CarController" ) );
+		carscript= GetComponent<CarController>();
 		flag = false;
 		
 		
@@ -189,12 +189,12 @@ public class CarController :MonoBehaviour
 		// gives 270/15 = 18.
 		divider = 270f/PlayerPrefs.GetInt("steer", 15);
 		
-		isFourWheelDrive = (PlayerPrefs.GetInt("fourwheeldrive") == 1) ? true : false;
+		isFourWheelDrive = PlayerPrefs.GetInt("fourwheeldrive") == 1;
 		
 		handleTexture = Resources.Load("handle", typeof(Texture2D)) as Texture2D;
 		
 		//car idle sound audio source
-		carIdle_audio= transform.gameObject.AddComponent<AudioSource>();
+		carIdle_audio= gameObject.AddComponent<AudioSource>();
 		carIdle_audio.clip = sound_carIdle;
 		carIdle_audio.playOnAwake = false;
 		carIdle_audio.rolloffMode= AudioRolloffMode.Logarithmic;
@@ -204,7 +204,7 @@ public class CarController :MonoBehaviour
 		// played here.
 		carIdle_audio.PlayDelayed(2);
 		
-		raceUp_audio = transform.gameObject.AddComponent<AudioSource>();
+		raceUp_audio = gameObject.AddComponent<AudioSource>();
 		raceUp_audio.clip= sound_raceUp;
 		raceUp_audio.playOnAwake= false;
 		raceUp_audio.pitch=0f;
@@ -331,7 +331,7 @@ public void SoundPlayOneTime()
 			
 			if(touchCount == 0)
 			{
-				if(platform == (int)RuntimePlatform.Android || platform == (int)RuntimePlatform.IPhonePlayer)
+				if(platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer)
 				{
 					power = 0.0f;
 					brake = 0.0f;
@@ -341,7 +341,7 @@ public void SoundPlayOneTime()
 			}
 			touchDown = false;
 			// Mouse path; Android takes it too, so there a finger also arrives as mouse input.
-			if( platform == (int)RuntimePlatform.OSXEditor || platform == (int)RuntimePlatform.WindowsEditor || platform == (int)RuntimePlatform.Android)
+			if( platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.Android)
 			{
 				ray = hcamera.ScreenPointToRay(Input.mousePosition);
 				if (Physics.Raycast(ray, out hit)) 
@@ -611,7 +611,7 @@ public void SoundPlayOneTime()
 			}
 			
 			// Final torque is ±0.6 of enginePower; reverse gear only flips the sign.
-			power = power * enginePower *1f;
+			power = power * enginePower;
 
 			GetCollider(0).steerAngle = steer;
 			GetCollider(1).steerAngle = steer;
@@ -715,7 +715,7 @@ public void SoundPlayOneTime()
 		isAnimationFinished = false;
 		
 		Drive.SetActive(true);
-		excavatorbody.gameObject.transform.localRotation = Quaternion.Euler(0, 7, 0);
+		excavatorbody.transform.localRotation = Quaternion.Euler(0, 7, 0);
 		joystick.GetComponent<SpriteRenderer>().sprite=joyForward;
 		isjoystickup = !isjoystickup;
 	}
@@ -733,7 +733,7 @@ public void SoundPlayOneTime()
 		sandindumper.SetActive(true);
 		// loop is never assigned here, so it stays 0 and the heap grows to 2 x 4 x 1.5; the
 		// integer divisions would drop fractions anyway.
-		iTween.ScaleTo(sandindumper.gameObject,iTween.Hash("scale",new Vector3((2f+(loop/6)),(4f+(loop/2)),1.5f),"time", 3f,"easeType", iTween.EaseType.easeOutSine));
+		iTween.ScaleTo(sandindumper,iTween.Hash("scale",new Vector3((2f+(loop/6)),(4f+(loop/2)),1.5f),"time", 3f,"easeType", iTween.EaseType.easeOutSine));
 		yield return new WaitForSeconds(t);
 		status = false;
 		animation[excAnimation.name].speed=1;
@@ -777,7 +777,7 @@ public void SoundPlayOneTime()
 		
 	yield return new WaitForSeconds(t);
 		// Shrinks the heap back down before the success dialog shows.
-		iTween.ScaleTo(sandindumper.gameObject,iTween.Hash("scale",new Vector3((2f-(loop/6)),(4f-(loop/2)),1f),
+		iTween.ScaleTo(sandindumper,iTween.Hash("scale",new Vector3((2f-(loop/6)),(4f-(loop/2)),1f),
 		"time", 3f,"easeType", iTween.EaseType.easeOutSine));
 		StartCoroutine("finaldelay",1);
 	}

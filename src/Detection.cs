@@ -37,7 +37,7 @@ public class Detection : MonoBehaviour {
 				
 				rigidbody.isKinematic = true;
 				rigidbody.constraints =RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY;
-				transform.position = new Vector3(parkingRef.transform.position.x,parkingRef.transform.position.y,parkingRef.transform.position.z);
+				transform.position = parkingRef.transform.position;
 				transform.rotation = parkingRef.transform.rotation;
 				Arrow.SetActive(false);
 				

@@ -16,7 +16,7 @@ public class Detection2 : MonoBehaviour {
 	public GameObject Excavator_parking;
 	Camera cam;
 	void Start() {
-		cam = GameObject.FindWithTag("MainCamera").camera as Camera;
+		cam = GameObject.FindWithTag("MainCamera").camera;
 	}
 	
 	// Update is called once per frame

@@ -17,7 +17,7 @@ public class Forever : MonoBehaviour {
 			} else
 			{
 				newf = this;
-				DontDestroyOnLoad (transform.gameObject);
+				DontDestroyOnLoad (gameObject);
 			}
 		}
 

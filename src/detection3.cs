@@ -65,8 +65,8 @@ public class detection3 : MonoBehaviour
 		particles.SetActive(true);
 		// Both scales run for 3 seconds, the same delay handed to finaldeplay, so the success
 		// dialog appears when pouring ends.
-		iTween.ScaleTo(concreteinexcavator.gameObject,iTween.Hash("scale",new Vector3(1,1,.2f), "time",3f,"easeType",iTween.EaseType.easeOutSine));
-		iTween.ScaleTo(concreteinfloor.gameObject,iTween.Hash("scale",new Vector3(2,4,1.5f), "time",3f,"easeType",iTween.EaseType.easeOutSine));
+		iTween.ScaleTo(concreteinexcavator,iTween.Hash("scale",new Vector3(1,1,.2f), "time",3f,"easeType",iTween.EaseType.easeOutSine));
+		iTween.ScaleTo(concreteinfloor,iTween.Hash("scale",new Vector3(2,4,1.5f), "time",3f,"easeType",iTween.EaseType.easeOutSine));
 		StartCoroutine("finaldeplay",3f);
 	}
 	

@@ -53,7 +53,6 @@ namespace UnityEngine
 
 		public T GetComponent<T> () where T : Component { return components.OfType<T>().FirstOrDefault(); }
 
-		public Component GetComponent (string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
 
 		public T AddComponent<T> () where T : Component, new()
 		{
@@ -101,7 +100,6 @@ namespace UnityEngine
 
 		public T GetComponent<T> () where T : Component { return gameObject.GetComponent<T>(); }
 
-		public Component GetComponent (string type) { return gameObject.GetComponent(type); }
 
 		public void SendMessageUpwards (string methodName) { gameObject.SendMessageUpwards(methodName); }
 
