@@ -114,7 +114,7 @@ public class CarController :MonoBehaviour
 	
 	bool iscollided=false;
 
-	bool status=false;
+	bool isSwingingOut=false;
 	bool isGameFinished = false;
 
 	public bool isGameHasMoreTires;
@@ -129,7 +129,7 @@ public class CarController :MonoBehaviour
 
 	bool touchDown=false;
 	public float forceStrength;
-	bool Condition=false;
+	bool showJoystick=false;
 
 	void Start()
 	{
@@ -137,7 +137,7 @@ public class CarController :MonoBehaviour
 		timetopick = 3;
 		
 		
-		status = false;
+		isSwingingOut = false;
 		isAnimationFinished = false;
 		
 		 isGameStart = true;
@@ -227,8 +227,8 @@ public void SoundPlayOneTime()
 		soundStopFlag=false;
 		soundPlay = true;
 		}
-  	public void isGameStarted(bool temp){
-		isGameStart = temp;
+  	public void isGameStarted(bool started){
+		isGameStart = started;
 	}
 	
 	public void Default()
@@ -247,7 +247,7 @@ public void SoundPlayOneTime()
 			// While digging, the per-step turn grows by 0.005 up to about 0.7, so the swing speeds
 			// up; past 0.69 the load coroutine is started, once, as it freezes the dig animation
 			// at its start.
-			if(status && yamount <= 0.7)
+			if(isSwingingOut && yamount <= 0.7)
 			{
 				excavatorinsand.SetActive(true);
 				yamount = yamount + 0.005f;
@@ -261,7 +261,7 @@ public void SoundPlayOneTime()
 			
 			// On return the step shrinks by 0.005 and turns the other way, so the body comes back
 			// by roughly the same total angle.
-			if(!status && yamount >= 0)
+			if(!isSwingingOut && yamount >= 0)
 			{
 				yamount = yamount -0.005f;
 				excavatorbody.transform.Rotate(0f, -yamount, 0f);
@@ -270,8 +270,8 @@ public void SoundPlayOneTime()
 	}
 	
 	/// <summary>
-	/// Stops the vehicle with a full brake on all four wheels and no drive torque; Condition is set
-	/// so the joystick shows once parked.
+	/// Stops the vehicle with a full brake on all four wheels and no drive torque;
+	/// showJoystick is set so the joystick shows once parked.
 	/// </summary>
 	public void Pause(bool val)
 	{	
@@ -281,7 +281,7 @@ public void SoundPlayOneTime()
 		brake=0;
 		apply_brakes = true;
 		apply_gas = false;
-	Condition =true;
+	showJoystick =true;
 	    Drive.SetActive(false);
 		// Brake torque is tied to mass so heavier vehicles hold as firmly.
 		GetCollider(0).brakeTorque = rigidbody.mass * 0.9f;
@@ -300,7 +300,7 @@ public void SoundPlayOneTime()
 		// pad touched was not gas.
 		if(Detection.Joystickbool)
 		{
-			if(Condition){joystick.SetActive(true);}
+			if(showJoystick){joystick.SetActive(true);}
 			else{joystick.SetActive(false);}
 		}
 		if (Input.GetKeyDown(KeyCode.Escape))
@@ -360,7 +360,7 @@ public void SoundPlayOneTime()
 							apply_gas = true;
 							apply_brakes = false;
 							touchDown = true;
-							Condition =false;
+							showJoystick =false;
 							
 						}
 						}
@@ -368,7 +368,7 @@ public void SoundPlayOneTime()
 					{
 						if(hit.collider.gameObject == BreakPad)
 						{
-						Condition = true;
+						showJoystick = true;
 							apply_brakes = true;
 							apply_gas = false;
 						}
@@ -394,8 +394,8 @@ public void SoundPlayOneTime()
 							
 						
 							Debug.Log(hit.collider.gameObject.name);
-							// Flipping status starts the swing in FixedUpdate.
-							status = !status;
+							// Flipping isSwingingOut starts the swing in FixedUpdate.
+							isSwingingOut = !isSwingingOut;
 							
 							
 							// A fresh sand heap is spawned, slightly shrunk and hidden, beside the
@@ -506,7 +506,7 @@ public void SoundPlayOneTime()
 							Destroy(GameObject.FindWithTag("Sandcube"));
 							isAnimationFinished = true;
 							Drive.SetActive(false);
-							status = !status;
+							isSwingingOut = !isSwingingOut;
 							sandindumper = (GameObject)Object.Instantiate(Resources.Load("Sand"));
 							sandindumper.transform.position = new Vector3(transform.position.x + xval,
 										0, transform.position.z+yval); 
@@ -735,7 +735,7 @@ public void SoundPlayOneTime()
 		// integer divisions would drop fractions anyway.
 		iTween.ScaleTo(sandindumper,iTween.Hash("scale",new Vector3((2f+(loop/6)),(4f+(loop/2)),1.5f),"time", 3f,"easeType", iTween.EaseType.easeOutSine));
 		yield return new WaitForSeconds(t);
-		status = false;
+		isSwingingOut = false;
 		animation[excAnimation.name].speed=1;
 		paticlesofsnow.GetComponent<ParticleRenderer>().enabled= false;
 		print(GameObject.FindGameObjectsWithTag("Sandcube").Length);

@@ -25,13 +25,13 @@ public class Detection : MonoBehaviour {
 	
 	public GameObject excavatorinsand;
 	public GameObject Arrow;
-	bool status=false;
+	bool parked=false;
 	void Update () {
 		
 		Vector3 fwd = transform.TransformDirection(Vector3.up);
 			if (Physics.Raycast (transform.position, -fwd, out hit, 20.0f)) {
-			// status keeps the snap to a single run even though the ray keeps hitting.
-			if (hit.collider.name == "Parking" && !status) {
+			// parked keeps the snap to a single run even though the ray keeps hitting.
+			if (hit.collider.name == "Parking" && !parked) {
 				
 				Joystickbool = true;
 				
@@ -41,7 +41,7 @@ public class Detection : MonoBehaviour {
 				transform.rotation = parkingRef.transform.rotation;
 				Arrow.SetActive(false);
 				
-				status = true;
+				parked = true;
 				parking.SetActive(true);
 				mycambutton.SetActive(true);
 				// Pause(false) brakes the wheels but leaves the game unpaused, so the pads keep

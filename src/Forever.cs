@@ -4,7 +4,7 @@ using UnityEngine;
 /// Keeps one instance across scenes; any later copy destroys itself in Awake.
 /// </summary>
 public class Forever : MonoBehaviour {
-	public static Forever newf;
+	public static Forever instance;
 
 		void Awake() {
 			
@@ -12,11 +12,11 @@ public class Forever : MonoBehaviour {
 			
 			// The static stays set after a scene change, so the copy in a reloaded scene is
 			// dropped.
-			if (newf) {
+			if (instance) {
 				Destroy (gameObject);
 			} else
 			{
-				newf = this;
+				instance = this;
 				DontDestroyOnLoad (gameObject);
 			}
 		}

@@ -63,14 +63,14 @@ public class detection3 : MonoBehaviour
 		yield return new WaitForSeconds(t);
 		GameObject.FindGameObjectWithTag("tractor").animation.Play("Take 001");
 		particles.SetActive(true);
-		// Both scales run for 3 seconds, the same delay handed to finaldeplay, so the success
+		// Both scales run for 3 seconds, the same delay handed to finaldelay, so the success
 		// dialog appears when pouring ends.
 		iTween.ScaleTo(concreteinexcavator,iTween.Hash("scale",new Vector3(1,1,.2f), "time",3f,"easeType",iTween.EaseType.easeOutSine));
 		iTween.ScaleTo(concreteinfloor,iTween.Hash("scale",new Vector3(2,4,1.5f), "time",3f,"easeType",iTween.EaseType.easeOutSine));
-		StartCoroutine("finaldeplay",3f);
+		StartCoroutine("finaldelay",3f);
 	}
 	
-	IEnumerator finaldeplay(float t)
+	IEnumerator finaldelay(float t)
 	{
 		yield return new WaitForSeconds(t);
 		particles.SetActive(false);

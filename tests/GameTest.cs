@@ -342,9 +342,9 @@ public class GameTest
 		PlayerLoop.Frame(0.02f);
 		Assert.Equal(y + 0.1f, Scenes.smoke.transform.position.y, 4);
 		Load(0);
-		Forever first = Forever.newf;
+		Forever first = Forever.instance;
 		Load(0);
-		Assert.Same(first, Forever.newf);
+		Assert.Same(first, Forever.instance);
 		Assert.True(first);
 		Assert.False(Scenes.forever);
 	}
