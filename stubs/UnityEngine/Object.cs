@@ -53,7 +53,6 @@ namespace UnityEngine
 
 		public T GetComponent<T> () where T : Component { return components.OfType<T>().FirstOrDefault(); }
 
-
 		public T AddComponent<T> () where T : Component, new()
 		{
 			T component = new T();
@@ -99,7 +98,6 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		public T GetComponent<T> () where T : Component { return gameObject.GetComponent<T>(); }
-
 
 		public void SendMessageUpwards (string methodName) { gameObject.SendMessageUpwards(methodName); }
 
